@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class AnimSlow : MonoBehaviour {
+
+	public void Start () {
+		foreach (AnimationState state in animation) {
+			state.speed = 0.2f;
+	}
+}}

@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+
+public class CollisionLogger : MonoBehaviour {
+	public void OnTriggerEnter(Collider collision) {
+		print(collision.name);
+	}
+	
+	public void OnCollisionEnter(Collision collision) {
+  		print(collision.gameObject.name);
+	}
+
+} //END CLASS CollisionLogger

@@ -1,0 +1,402 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang;
+using Array = UnityScript.Lang.Array;
+[Serializable]
+public class Item : MonoBehaviour
+{
+    public GameObject Obj;
+
+    public GameObject clothItem;
+
+    public string clothType;
+
+    public AudioClip dropItem;
+
+    public AudioClip addItem;
+
+    public GUISkin itemSkin;
+
+    public float defense;
+
+    public float strength;
+
+    public bool bodyHide;
+
+    public string animName;
+
+    public int lngPos;
+
+    public Vector2 sizeGlobal;
+
+    public Vector3 marginInv;
+
+    public Vector3 marginInvCloth;
+
+    [HideInInspector]
+    public bool inInv;
+
+    [HideInInspector]
+    public int posInInv;
+
+    [HideInInspector]
+    public int newPosInInv;
+
+    [HideInInspector]
+    public bool inClothes;
+
+    [HideInInspector]
+    public int newPosInClothes;
+
+    [HideInInspector]
+    public int posInClothes;
+
+    [HideInInspector]
+    public bool shaded;
+
+    [HideInInspector]
+    public bool deleted;
+
+    [HideInInspector]
+    public Array delItems;
+
+    private bool rotate;
+
+    private bool dropped;
+
+    private bool hovered;
+
+    private float dropTime;
+
+    private int cons;
+
+    private Vector3 tmpPos;
+
+    private Texture2D tmpTexture;
+
+    private Texture2D tmpTexture2;
+
+    private bool showShort;
+
+    private Array tmpMaterials;
+
+    private Array tmpMaterials2;
+
+    public Item()
+    {
+        bodyHide = true;
+        animName = string.Empty;
+        lngPos = 0;
+        sizeGlobal = new Vector2(1, 1);
+        marginInv = new Vector3(0, 3, -3);
+        marginInvCloth = new Vector3(0, 0, -1);
+        inInv = false;
+        posInInv = 0;
+        newPosInInv = 0;
+        inClothes = false;
+        newPosInClothes = 0;
+        posInClothes = 0;
+        shaded = false;
+        deleted = false;
+        rotate = false;
+        dropped = false;
+        hovered = false;
+        dropTime = 0f;
+        cons = 1;
+        showShort = true;
+    }
+
+    public void Start()
+    {
+        tmpTexture = new Texture2D(640, 480, TextureFormat.ARGB32, false);
+        for (int i = 0; i < tmpTexture.height; i++)
+        {
+            for (int j = 0; j < tmpTexture.width; j++)
+            {
+                Color col = new Color(0.07f, 0.12f, 0.18f, 0.8f);
+                if (i > tmpTexture.height - 20)
+                {
+                    col = new Color(0.07f, 0.12f, 0.18f, 1);
+                }
+                tmpTexture.SetPixel(j, i, col);
+            }
+        }
+        tmpTexture.Apply();
+        itemSkin.window.normal.background = tmpTexture;
+        itemSkin.window.hover.background = tmpTexture;
+        itemSkin.window.active.background = tmpTexture;
+        itemSkin.window.focused.background = tmpTexture;
+        tmpTexture2 = new Texture2D(150, 20, TextureFormat.ARGB32, false);
+        for (int k = 0; k < tmpTexture2.height; k++)
+        {
+            for (int l = 0; l < tmpTexture2.width; l++)
+            {
+                Color col2 = new Color(0.07f, 0.12f, 0.18f, 0.8f);
+                tmpTexture2.SetPixel(l, k, col2);
+            }
+        }
+        tmpTexture2.Apply();
+        tmpMaterials = new Array();
+        tmpMaterials2 = new Array();
+        Material[] objMaterials = (Material[])Obj.renderer.materials;
+        for (int i2 = 0; i2 < objMaterials.Length; i2++)
+        {
+            tmpMaterials.Add(((Shader)objMaterials[i2].shader).name);
+            if (objMaterials[i2].HasProperty("_Color"))
+            {
+                tmpMaterials2.Add(objMaterials[i2].color.a);
+            }
+            else
+            {
+                tmpMaterials2.Add(0);
+            }
+        }
+        delItems = new Array();
+    }
+
+    public void Update()
+    {
+        int num = 0;
+        if (inInv)
+        {
+            if (shaded)
+            {
+                Material[] objMaterials = (Material[])Obj.renderer.materials;
+                for (int i = 0; i < objMaterials.Length; i++)
+                {
+                    ((Material)objMaterials[i]).shader = Shader.Find((string)RuntimeServices.Coerce(tmpMaterials[num], typeof(string)));
+                    num++;
+                }
+                shaded = false;
+            }
+            if (rotate)
+            {
+                transform.Rotate(0f, (400 + UnityEngine.Random.Range(0, 200)) * Time.deltaTime, 0f);
+            }
+            else
+            {
+                transform.localEulerAngles = new Vector3(0f, 90f, -90f);
+            }
+            if (inClothes && RPG_player.animKickName == string.Empty)
+            {
+                RPG_player.animKickName = animName;
+            }
+        }
+        else if (dropped)
+        {
+            Vector3 vector = transform.position;
+            vector.y = transform.position.y + 10 * Time.deltaTime * cons;
+            transform.position = vector;
+            transform.Rotate(300 * Time.deltaTime, 0f, 0f);
+            if (Time.time > dropTime)
+            {
+                dropTime = Time.time + 0.2f;
+                if (tmpPos.y >= transform.position.y)
+                {
+                    vector = transform.position;
+                    vector.y = tmpPos.y;
+                    transform.position = vector;
+                    transform.Rotate(UnityEngine.Random.Range(0, 360), 0f, 0f);
+                    dropped = false;
+                    cons = 1;
+                    dropTime = 0f;
+                    rotate = false;
+                }
+                else
+                {
+                    cons = -1;
+                }
+            }
+        }
+    }
+
+    public void drop()
+    {
+        tmpPos = transform.position;
+        dropTime = Time.time + 0.2f;
+        dropped = true;
+        audio.PlayOneShot(dropItem);
+    }
+
+    public void add()
+    {
+        audio.PlayOneShot(addItem);
+    }
+
+    public void del()
+    {
+        if (inInv)
+        {
+            checked
+            {
+                Inventory3D.busySet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, false);
+            }
+        }
+        posInInv = 0;
+        Obj.renderer.enabled = false;
+        deleted = true;
+    }
+
+    public void OnMouseOver()
+    {
+        hovered = true;
+        if (inInv)
+        {
+            if (Input.GetMouseButtonUp(0) && (UnityEngine.Object)Inventory3D.currentItem == (UnityEngine.Object)null && Inventory3D.canTake)
+            {
+                if (!inClothes)
+                {
+                    checked
+                    {
+                        Inventory3D.busySet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, false);
+                    }
+                }
+                else
+                {
+                    Inventory3D.busySetCloth(posInClothes, false);
+                }
+                Inventory3D.currentItem = gameObject;
+                Inventory3D.checkBodyParts = true;
+                inClothes = false;
+                RPG_player.animKickName = string.Empty;
+            }
+            if (!rotate && (UnityEngine.Object)Inventory3D.currentItem == (UnityEngine.Object)null)
+            {
+                rotate = true;
+            }
+            if (!inClothes)
+            {
+                checked
+                {
+                    Inventory3D.bgSet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, "green");
+                }
+            }
+            else
+            {
+                Inventory3D.bgSetCloth(posInClothes, "green");
+            }
+        }
+        else
+        {
+            if (!shaded)
+            {
+                shaded = true;
+            }
+            Cursor.getGlobal = true;
+            int num = 0;
+            Material[] objMaterials = (Material[])Obj.renderer.materials;
+            for (int i = 0; i < objMaterials.Length; i++)
+            {
+                if (Convert.ToBoolean(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", tmpMaterials2[num], 0)))
+                {
+                    objMaterials[i].shader = Shader.Find("Toon/Basic Outline");
+                }
+                num++;
+            }
+            if (Input.GetMouseButtonDown(0))
+            {
+                RPG_player.item = gameObject;
+            }
+        }
+    }
+
+    public void OnMouseExit()
+    {
+        hovered = false;
+        int num;
+        if (inInv)
+        {
+            rotate = false;
+            if (!inClothes)
+            {
+                checked
+                {
+                    Inventory3D.bgSet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, "gray");
+                }
+            }
+            else
+            {
+                Inventory3D.bgSetCloth(posInClothes, "gray");
+            }
+        }
+        else
+        {
+            shaded = false;
+            Cursor.getGlobal = false;
+            num = 0;
+            Material[] objMaterials = (Material[])Obj.renderer.materials;
+            for (int i = 0; i < objMaterials.Length; i++)
+            {
+                objMaterials[i].shader = Shader.Find((string)RuntimeServices.Coerce(tmpMaterials[num], typeof(string)));
+                num++;
+            }
+        }
+    }
+
+    public void OnGUI()
+    {
+        if (hovered)
+        {
+            GUI.skin = itemSkin;
+            Vector3 vector = Input.mousePosition;
+            string text = RuntimeServices.op_Addition(Lng.GetText(lngPos), " - 1");
+            float num = vector.x + 32;
+            float num2 = (vector.y - Screen.height) * -1 + 32;
+            if (inInv)
+            {
+                if (num + 200 > Screen.width)
+                {
+                    num -= 264;
+                }
+                if (num2 + 200 > Screen.height)
+                {
+                    num2 = checked(Screen.height - 200);
+                }
+                Rect position = new Rect(num, num2, 200, 200);
+                position = GUI.Window(10, position, DoItemWindow, text);
+                GUI.BringWindowToFront(10);
+            }
+            else
+            {
+                GUIStyle gUIStyle = new GUIStyle();
+                gUIStyle.normal.textColor = new Color(1f, 1f, 1f);
+                gUIStyle.normal.background = tmpTexture2;
+                gUIStyle.alignment = TextAnchor.UpperCenter;
+                num = vector.x + 32;
+                num2 = (vector.y - Screen.height) * -1 + 32;
+                if (vector.x + 20 + 32 > Screen.height)
+                {
+                    num = Screen.height;
+                }
+                if (vector.y + 150 + 32 > Screen.width)
+                {
+                    num2 = Screen.width;
+                }
+                GUI.Label(new Rect(num, num2, 150, 20), text, gUIStyle);
+            }
+        }
+    }
+
+    public void DoItemWindow(int windowID)
+    {
+        if (inInv)
+        {
+            if (strength > 0f)
+            {
+                GUI.Label(new Rect(5, 20, 100, 20), RuntimeServices.op_Addition(RuntimeServices.op_Addition(Lng.GetText(9), " "), strength.ToString()));
+            }
+            if (defense > 0f)
+            {
+                GUI.Label(new Rect(5, 40, 100, 20), RuntimeServices.op_Addition(RuntimeServices.op_Addition(Lng.GetText(10), " "), defense.ToString()));
+            }
+            GUIStyle gUIStyle = new GUIStyle();
+            gUIStyle.normal.textColor = new Color(0.35f, 0.75f, 0.94f);
+        }
+    }
+
+    public void Main()
+    {
+    }
+}

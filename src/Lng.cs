@@ -1,0 +1,29 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang;
+using Array = UnityScript.Lang.Array;
+[Serializable]
+public class Lng : MonoBehaviour
+{
+    public static Array langArr = StringTable.arrGlobal;
+
+    public Lng()
+    {
+    }
+
+    public void Update()
+    {
+    }
+
+    public static string GetText(double pos)
+    {
+        string text = (string)RuntimeServices.Coerce(langArr[checked((int)pos)], typeof(string));
+        return text;
+    }
+
+    public void Main()
+    {
+    }
+}

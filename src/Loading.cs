@@ -1,0 +1,41 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang;
+[Serializable]
+public class Loading : MonoBehaviour
+{
+    public float load_time;
+
+    public GUISkin Skin;
+
+    public string Level;
+
+    private float stay_time;
+
+    public Loading()
+    {
+        load_time = 2f;
+        stay_time = 0f;
+    }
+
+    public void Update()
+    {
+        stay_time += Time.deltaTime;
+        if (stay_time > load_time)
+        {
+            Application.LoadLevel(Level);
+        }
+    }
+
+    public void OnGUI()
+    {
+        GUI.skin = Skin;
+        GUI.Label(checked(new Rect(Screen.width / 2 - 20, Screen.height / 2 + 120, 100, 50)), Lng.GetText(12));
+    }
+
+    public void Main()
+    {
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang;
+[Serializable]
+public class Potion : MonoBehaviour
+{
+    public AudioClip potSound;
+
+    public int healthNum;
+
+    private GameObject playr;
+
+    private GameObject imt;
+
+    private Item script;
+
+    public Potion()
+    {
+    }
+    public void Start()
+    {
+        playr = GameObject.Find("Player");
+        script = (Item)GetComponentInChildren(typeof(Item));
+    }
+
+    public void Update()
+    {
+    }
+
+    public void OnMouseOver()
+    {
+        if (script.inInv && Input.GetMouseButtonUp(1) && (UnityEngine.Object)Inventory3D.currentItem == (UnityEngine.Object)null)
+        {
+            audio.PlayOneShot(potSound);
+            UnityRuntimeServices.Invoke(playr.GetComponent("RPG_player"), "doctor", new object[]
+			{
+				healthNum
+			}, typeof(MonoBehaviour));
+            script.del();
+        }
+    }
+
+    public void Main()
+    {
+    }
+}

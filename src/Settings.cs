@@ -1,0 +1,15 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+
+public class Settings : MonoBehaviour {
+
+	public void Update () {
+		if( Input.GetKeyUp( KeyCode.Escape ) ) {
+			Screen.fullScreen = false;
+		}//END ESCAPE FUNCTION
+	} //END FUNCTION Update
+
+} //END CLASS Settings
