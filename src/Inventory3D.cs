@@ -137,8 +137,8 @@ public class Inventory3D : MonoBehaviour {
 				var c=a.GetComponent<Item>();
 				if (c.deleted){Destroy(a,1);items.RemoveAt(i);clearAll();}else{
 					if (c.inClothes){
-						sadd=sadd + c.strength;
-						dadd=dadd + c.defense;
+						sadd=sadd + (int)c.strength;
+						dadd=dadd + (int)c.defense;
 					}
 					i++;
 				}
