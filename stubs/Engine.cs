@@ -54,7 +54,7 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.frameCount++;
-			Time.time += Time.deltaTime;
+			Time.time = (float)(Time.frameCount * 0.02);
 			foreach (MonoBehaviour b in Behaviours())
 				if (started.Add(b))
 				{

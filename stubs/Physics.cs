@@ -137,10 +137,10 @@ namespace UnityEngine
 			return hits.Length > 0;
 		}
 
-		static bool Touch(Collider a, Collider b)
+		static bool Touch(Vector3[] a, Vector3[] b)
 		{
-			return a.min.x <= b.max.x + eps && b.min.x <= a.max.x + eps && a.min.y <= b.max.y + eps && b.min.y <= a.max.y + eps
-				&& a.min.z <= b.max.z + eps && b.min.z <= a.max.z + eps;
+			return a[0].x <= b[1].x + eps && b[0].x <= a[1].x + eps && a[0].y <= b[1].y + eps && b[0].y <= a[1].y + eps
+				&& a[0].z <= b[1].z + eps && b[0].z <= a[1].z + eps;
 		}
 
 		static bool Body(Collider c) { return c.rigidbody != null || c is CharacterController; }
@@ -158,13 +158,14 @@ namespace UnityEngine
 				r.transform.position = p;
 			}
 			List<Collider> all = Colliders().Where(c => !(c is CharacterController) || ((CharacterController)c).detectCollisions).ToList();
+			Vector3[][] box = all.Select(c => new[] { c.min, c.max }).ToArray();
 			var now = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
 					var pair = Tuple.Create(a, b);
-					if (ignored.Contains(pair) || !Touch(a, b)) continue;
+					if (!Touch(box[i], box[j]) || ignored.Contains(pair)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (trigger ? !(Body(a) || Body(b)) : a.rigidbody == null && b.rigidbody == null) continue;
 					now.Add(pair);
