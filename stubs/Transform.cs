@@ -19,6 +19,8 @@ namespace UnityEngine
 			get { return parentTransform; }
 			set
 			{
+				// As the engine does, a transform can't become a child of itself or of its own children.
+				for (Transform t = value; t != null; t = t.parentTransform) if (t == this) return;
 				Vector3 p = position, s = lossyScale;
 				Quaternion r = rotation;
 				SetParent(value);

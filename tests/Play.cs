@@ -33,6 +33,7 @@ public static class Play
 	public static bool Shown(string text) { return GUI.record.Any(c => c.text == text); }
 	public static GUICall Gui(string text) { return GUI.record.First(c => c.text == text); }
 
-	// Screen point of an object on the main camera, as the host lists it.
-	public static string Over(GameObject go) { Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position); return "mouse " + p.x + " " + p.y; }
+	// The mouse over a point, on the main camera or the one given.
+	public static string Over(GameObject go, Camera cam = null) { return Over(go.transform.position, cam); }
+	public static string Over(Vector3 at, Camera cam = null) { Vector3 p = (cam ?? Camera.main).WorldToScreenPoint(at); return "mouse " + p.x + " " + p.y; }
 }
