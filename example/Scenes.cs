@@ -121,7 +121,7 @@ public static class Scenes
 
 	static Item Potion(Vector3 position)
 	{
-		Item item = Thing("Potion", position, 20, new Vector2(1, 1));
+		Item item = Thing("Health potion", position, 20, new Vector2(1, 1));
 		Add<Potion>(item.gameObject).healthNum = 50;
 		return item;
 	}
@@ -136,14 +136,14 @@ public static class Scenes
 
 	static Item Armor(Vector3 position)
 	{
-		Item item = Thing("Armor", position, 84, new Vector2(2, 3), "Body", Mesh("ArmorMesh", "hand_L", "hand_R", "foot_L", "foot_R"));
+		Item item = Thing("Bronze Armor", position, 84, new Vector2(2, 3), "Body", Mesh("ArmorMesh", "hand_L", "hand_R", "foot_L", "foot_R"));
 		item.defense = 10;
 		return item;
 	}
 
 	static Item Boots(Vector3 position)
 	{
-		Item item = Thing("Boots", position, 85, new Vector2(2, 2), "Boots", Mesh("BootsMesh", "foot_L", "foot_R"));
+		Item item = Thing("Bronze Boots", position, 85, new Vector2(2, 2), "Boots", Mesh("BootsMesh", "foot_L", "foot_R"));
 		item.defense = 4;
 		return item;
 	}

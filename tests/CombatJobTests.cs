@@ -19,7 +19,7 @@ public class CombatJobTests
 		Assert.Null(RPG_player.enemy);
 		Play.Do("release 0", "frames 250");
 		Assert.True(spider == null);
-		Assert.NotNull(Play.Find("Potion(Clone)"));
+		Assert.NotNull(Play.Find("Health potion(Clone)"));
 	}
 
 	[Fact]
@@ -61,7 +61,7 @@ public class CombatJobTests
 		Assert.DoesNotContain(Engine.Live(), g => g.name.EndsWith("(Clone)") && g.GetComponent<Item>() != null);
 		Play.Do("frames 4");
 		GameObject loot = Engine.Live().Single(g => g.name.EndsWith("(Clone)") && g.GetComponent<Item>() != null);
-		Assert.Contains(loot.name, new[] { "Potion(Clone)", "Boots(Clone)", "Armor(Clone)", "Axe(Clone)" });
+		Assert.Contains(loot.name, new[] { "Health potion(Clone)", "Bronze Boots(Clone)", "Bronze Armor(Clone)", "Axe(Clone)" });
 		Assert.Contains("sound dropItem", Play.Printed);
 		Play.Do("frames 8");
 		Assert.True(loot.transform.position.y > 6);

@@ -18,7 +18,7 @@ public class InventoryJobTests
 	public void HoveredItemIsOutlinedAndNamedAndAClickPutsItIntoTheFirstFreeCell()
 	{
 		Play.Load("Lorencia");
-		Item potion = Play.Get<Item>("Potion");
+		Item potion = Play.Get<Item>("Health potion");
 		Play.Do("frames 1", Play.Over(potion.gameObject), "frames 2");
 		Assert.Equal("Toon/Basic Outline", potion.renderer.material.shader.name);
 		Assert.True(Play.Shown("Health potion - 1") && Play.Shown("icon_get"));
@@ -36,7 +36,7 @@ public class InventoryJobTests
 	{
 		Play.Load("Lorencia");
 		Play.Do("frames 1");
-		Item armor = PickUp("Armor");
+		Item armor = PickUp("Bronze Armor");
 		Inventory3D inv = Play.Get<Inventory3D>("Inventory");
 		Play.Do("key i", "frames 1");
 		Play.Do(Play.Over(armor.gameObject, invCam), "frames 2");
@@ -93,7 +93,7 @@ public class InventoryJobTests
 	{
 		Play.Load("Lorencia");
 		Play.Do("frames 1");
-		Item potion = PickUp("Potion");
+		Item potion = PickUp("Health potion");
 		RPG_player.health = 70;
 		Play.Do("key i", "frames 1");
 		Play.Do(Play.Over(potion.gameObject, invCam), "click 1");
