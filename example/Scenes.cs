@@ -179,6 +179,7 @@ public static class Scenes
 
 		GameObject inventory = Make("Inventory", new Vector3(100, 100, 100));
 		GameObject invCam = Camera("invCam", inventory.transform.position + new Vector3(-23.5f, 10, -8), inventory.transform, 25, 1);
+		invCam.GetComponent<Camera>().rect = new Rect(0, 0, 0, 0);
 		Inventory3D inv3d = Add<Inventory3D>(inventory);
 		inv3d.cam = invCam.GetComponent<Camera>();
 		inv3d.Hero = hero;

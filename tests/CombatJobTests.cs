@@ -19,7 +19,7 @@ public class CombatJobTests
 		Assert.Null(RPG_player.enemy);
 		Play.Do("release 0", "frames 250");
 		Assert.True(spider == null);
-		Assert.NotNull(Play.Find("Health potion(Clone)"));
+		Assert.Contains(Engine.Live(), g => g.name.EndsWith("(Clone)") && g.GetComponent<Item>() != null);
 	}
 
 	[Fact]

@@ -18,6 +18,7 @@ public static class Play
 		RPG_player.exp = 0; RPG_player.animKickName = ""; RPG_player.isKicked = false; RPG_player.defense = 0;
 		Inventory3D.currentItem = null; Cursor.getGlobal = Cursor.attackGlobal = false; Drop.drop = false; Screen.fullScreen = false;
 		Engine.keys.Clear(); Engine.buttons[0] = Engine.buttons[1] = false; Engine.quit = false;
+		UnityEngine.Random.seed = 1;
 		Scenes.Register();
 		Console.SetOut(output = new StringWriter());
 		Engine.Load(scene);
