@@ -6,11 +6,14 @@ public class InventoryJobTests
 {
 	static Camera invCam { get { return Play.Get<Inventory3D>("Inventory").cam; } }
 
-	// Clicks an item on the ground and waits for the player to carry it into the inventory.
+	// In Lorencia, clicks an item on the ground, waits for the player to carry it into the inventory
+	// and opens the inventory.
 	static Item PickUp(string name)
 	{
+		Play.Load("Lorencia");
+		Play.Do("frames 1");
 		Item item = Play.Get<Item>(name);
-		Play.Do(Play.Over(item.gameObject), "click 0", "frames 150");
+		Play.Do(Play.Over(item.gameObject), "click 0", "frames 150", "key i", "frames 1");
 		return item;
 	}
 
@@ -18,8 +21,9 @@ public class InventoryJobTests
 	public void HoveredItemIsOutlinedAndNamedAndAClickPutsItIntoTheFirstFreeCell()
 	{
 		Play.Load("Lorencia");
+		Play.Do("frames 1");
 		Item potion = Play.Get<Item>("Health potion");
-		Play.Do("frames 1", Play.Over(potion.gameObject), "frames 2");
+		Play.Do(Play.Over(potion.gameObject), "frames 2");
 		Assert.Equal("Toon/Basic Outline", potion.renderer.material.shader.name);
 		Assert.True(Play.Shown("Health potion - 1") && Play.Shown("icon_get"));
 		Play.Do("click 0", "frames 150");
@@ -34,11 +38,8 @@ public class InventoryJobTests
 	[Fact]
 	public void ItemsAreDraggedOverCellsPlacedWornOnTheirSlotAndDroppedBackInTheWorld()
 	{
-		Play.Load("Lorencia");
-		Play.Do("frames 1");
 		Item armor = PickUp("Bronze Armor");
 		Inventory3D inv = Play.Get<Inventory3D>("Inventory");
-		Play.Do("key i", "frames 1");
 		Play.Do(Play.Over(armor.gameObject, invCam), "frames 2");
 		Assert.True(Play.Shown("Bronze Armor - 1") && Play.Shown("Defense 10"));
 		Play.Do("click 0");
@@ -74,11 +75,8 @@ public class InventoryJobTests
 	[Fact]
 	public void AWornWeaponSitsInAHandAddsStrengthAndLendsItsKick()
 	{
-		Play.Load("Lorencia");
-		Play.Do("frames 1");
 		Item axe = PickUp("Axe");
 		Inventory3D inv = Play.Get<Inventory3D>("Inventory");
-		Play.Do("key i", "frames 1");
 		Play.Do(Play.Over(axe.gameObject, invCam), "click 0");
 		Play.Do(Play.Over(inv.clothes[6], invCam), "frames 2", "click 0", "frames 30");
 		Assert.Equal(inv.lHand.transform, Play.Find("AxeMesh(Clone)").transform.parent);
@@ -91,11 +89,8 @@ public class InventoryJobTests
 	[Fact]
 	public void RightClickOnAPotionInTheInventoryHealsCappedAndUsesItUp()
 	{
-		Play.Load("Lorencia");
-		Play.Do("frames 1");
 		Item potion = PickUp("Health potion");
 		RPG_player.health = 70;
-		Play.Do("key i", "frames 1");
 		Play.Do(Play.Over(potion.gameObject, invCam), "click 1");
 		Assert.Equal(100, RPG_player.health);
 		Assert.Contains("sound potSound", Play.Printed);
