@@ -139,7 +139,7 @@ namespace UnityEngine
 		public static float deltaTime { get { return 0.02f; } }
 	}
 
-	public enum KeyCode { Escape, Space }
+	public enum KeyCode { Escape }
 
 	public static class Input
 	{

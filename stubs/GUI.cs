@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, MiddleCenter }
+	public enum TextAnchor { UpperCenter, MiddleCenter }
 
 	public class GUIStyleState
 	{

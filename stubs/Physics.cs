@@ -23,7 +23,7 @@ namespace UnityEngine
 	}
 
 	[Flags]
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedBelow = 4 }
+	public enum CollisionFlags { None = 0, CollidedBelow = 4 }
 
 	public class CharacterController : Collider
 	{
