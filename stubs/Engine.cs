@@ -46,10 +46,9 @@ namespace UnityEngine
 			scenes[scene]();
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours()
-		{
-			return Live().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
-		}
+		internal static List<T> Components<T>() { return Live().SelectMany(g => g.components).OfType<T>().ToList(); }
+
+		static IEnumerable<MonoBehaviour> Behaviours() { return Components<MonoBehaviour>().Where(b => b.enabled).ToList(); }
 
 		public static void Step()
 		{
@@ -66,8 +65,9 @@ namespace UnityEngine
 			Physics.Step();
 			Physics.Pick();
 			foreach (MonoBehaviour b in Behaviours()) Call(b, "Update");
+			routines.RemoveAll(r => !r.owner);
 			foreach (Routine r in routines.ToList())
-				if (r.owner && r.frame < Time.frameCount && Time.time >= r.wake - 1e-4f) Resume(r);
+				if (r.frame < Time.frameCount && Time.time >= r.wake - 1e-4f) Resume(r);
 			GUI.record.Clear();
 			foreach (MonoBehaviour b in Behaviours())
 			{

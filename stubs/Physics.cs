@@ -80,7 +80,7 @@ namespace UnityEngine
 
 		internal static void Reset() { ignored.Clear(); touching.Clear(); hover = pressed = null; }
 
-		static IEnumerable<Collider> Colliders() { return Engine.Live().SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).ToList(); }
+		static IEnumerable<Collider> Colliders() { return Engine.Components<Collider>().Where(c => c.enabled).ToList(); }
 
 		public static void IgnoreCollision(Collider a, Collider b) { ignored.Add(Tuple.Create(a, b)); ignored.Add(Tuple.Create(b, a)); }
 
@@ -146,7 +146,7 @@ namespace UnityEngine
 		// One physics step: rigidbodies move and land, then the messages of boxes that overlap or touch.
 		internal static void Step()
 		{
-			foreach (Rigidbody r in Engine.Live().SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+			foreach (Rigidbody r in Engine.Components<Rigidbody>())
 			{
 				r.velocity = r.velocity + (r.force / r.mass + (r.useGravity ? new Vector3(0, -9.81f, 0) : Vector3.zero)) * Time.deltaTime;
 				r.force = Vector3.zero;
@@ -182,15 +182,14 @@ namespace UnityEngine
 
 		static void Send(Collider to, string message, object arg)
 		{
-			if (!to.live) return;
-			foreach (MonoBehaviour b in to.gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Call(b, message, arg);
+			if (to.live) to.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// Mouse picking: the nearest collider under the mouse through the cameras, highest depth first.
 		internal static void Pick()
 		{
 			Collider over = null;
-			foreach (Camera cam in Engine.Live().SelectMany(g => g.components).OfType<Camera>().Where(c => c.enabled).OrderByDescending(c => c.depth).ToList())
+			foreach (Camera cam in Engine.Components<Camera>().Where(c => c.enabled).OrderByDescending(c => c.depth).ToList())
 			{
 				RaycastHit hit;
 				if (cam.pixelRect.Contains(Input.mousePosition) && Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, 1000)) { over = hit.collider; break; }
