@@ -176,8 +176,9 @@ public static class Scenes
 		Transform[] bones = Bones(Make("body", hero.transform.position, hero.transform), "hand_L", "hand_R", "foot_L", "foot_R");
 		GameObject main = Camera("Main Camera", player.transform.position + new Vector3(0, 20, 0), player.transform, 10, 0);
 		main.tag = "MainCamera";
+		main.GetComponent<Camera>().rect = new Rect(0, 0.1f, 1, 1);
 
-		GameObject inventory = Make("Inventory", new Vector3(100, 100, 100));
+		GameObject inventory = Make("Inventory", new Vector3(600, 100, 100));
 		GameObject invCam = Camera("invCam", inventory.transform.position + new Vector3(-23.5f, 10, -8), inventory.transform, 25, 1);
 		invCam.GetComponent<Camera>().rect = new Rect(0, 0, 0, 0);
 		Inventory3D inv3d = Add<Inventory3D>(inventory);

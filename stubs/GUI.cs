@@ -81,7 +81,6 @@ namespace UnityEngine
 	{
 		Rect normalized = new Rect(0, 0, 1, 1);
 		public float depth;
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 
 		public static Camera main

@@ -24,7 +24,7 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Material(Shader shader) { this.shader = shader; name = "Material"; }
 		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
-		public bool HasProperty(string property) { return property == "_Color" || property == "_MainTex"; }
+		public bool HasProperty(string property) { return property == "_Color"; }
 	}
 
 	public class Texture : Object

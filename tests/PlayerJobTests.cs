@@ -49,6 +49,8 @@ public class PlayerJobTests
 		Play.Do("key i");
 		Assert.True(Play.Shown("Inventory"));
 		Assert.Equal(0.7f, Camera.main.rect.width);
+		Play.Do(Play.Over(Play.Find("Bronze Armor")), "frames 2");
+		Assert.True(Play.Shown("Bronze Armor - 1"));
 		Play.Do("frames 15", "key c");
 		Assert.True(Play.Shown("Characteristics"));
 		Assert.True(Play.Shown("Damage 20 + 0"));
@@ -71,7 +73,9 @@ public class PlayerJobTests
 		Play.Load("Lorencia");
 		GameObject player = Play.Find("Player");
 		Animation hero = player.GetComponentInChildren<Animation>();
-		Play.Do("mouse 480 72", "press 0", "frames 10");
+		Play.Do("mouse 480 30", "click 0", "frames 10");
+		Assert.Equal(new Vector3(254, 5, 199), player.transform.position);
+		Play.Do("mouse 480 80", "press 0", "frames 10");
 		Assert.Equal("go", hero.playing);
 		Assert.Contains("sound walkSoil", Play.Printed);
 		Play.Do("frames 150");
