@@ -108,6 +108,7 @@ public class Inventory3D : MonoBehaviour {
 				currentItem.transform.position=Hero.transform.position;
 				ci.inInv=false;ci.inClothes=false;
 				ci.drop();
+				items.Remove(currentItem);
 				currentItem=null;
 			}else if (checkInCloth(ci.newPosInClothes,false)){
 				clothes[ci.newPosInClothes].GetComponent<Cloth>().free=false;

@@ -70,6 +70,12 @@ public class InventoryJobTests
 		Assert.Equal(0, RPG_player.addDef);
 		Assert.Equal("Diffuse", inv.objBody.renderer.material.shader.name);
 		Assert.Equal(5, armor.transform.position.y, 2);
+
+		Play.Do(Play.Over(armor.gameObject), "click 0", "frames 100");
+		Play.Do(Play.Over(armor.gameObject, invCam), "click 0");
+		Play.Do(Play.Over(inv.clothes[1], invCam), "frames 2", "click 0", "frames 30");
+		Assert.True(armor.inClothes);
+		Assert.Equal(10, RPG_player.addDef);
 	}
 
 	[Fact]
