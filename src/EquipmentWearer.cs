@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Boo.Lang.Runtime;
 
@@ -45,7 +46,7 @@ public class EquipmentWearer : MonoBehaviour {
     	obj1.position=obj2.position;
 	    reset(obj1);
 	    foreach(Transform transform in obj2){
-	        foreach(Transform transform2 in obj1){
+	        foreach(Transform transform2 in obj1.Cast<Transform>().ToArray()){
 				if(transform2.name==transform.name){
 	        		reset2(transform2,transform); 
 	        	}

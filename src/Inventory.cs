@@ -141,7 +141,7 @@ public class Inventory : MonoBehaviour {
 	}
 	
 public void OnGUI () {
-		Vector3 mp = new Vector3 (1f * Screen.width/960, 1f * Screen.width/720, 1f);
+		Vector3 mp = new Vector3 (1f * Screen.width/960, 1f * Screen.height/540, 1f);
 		Matrix4x4 scaleMatrix = Matrix4x4.TRS (new Vector3 (0f, 0f, 0f), Quaternion.identity, mp);
 		GUI.matrix = scaleMatrix;
 		
@@ -220,7 +220,7 @@ public void OnGUI () {
 		}
 		
 		float limit = tex.height - (tex.height * percent) / 100;
-		for (int row = tex.height; row > limit; row--) {
+		for (int row = tex.height - 1; row >= limit; row--) {
 			for (int col = 0; col < tex.width; col++) {
 				Color color = tex.GetPixel(col, row);
 				color.a = 0;

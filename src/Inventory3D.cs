@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Linq;
 
 [Serializable]
 public class Inventory3D : MonoBehaviour {
@@ -320,7 +321,7 @@ public class Inventory3D : MonoBehaviour {
 		((UnityScript.Lang.Array)delArr).Add(obj);obj.parent=obj2;obj.position=obj2.position;
 		reset(obj);
 		foreach (Transform a in obj2) {
-			foreach (Transform i in obj) {
+			foreach (Transform i in obj.Cast<Transform>().ToArray()) {
 				if (i.name == a.name) {
 					reset2(i,a,delArr);
 				}
@@ -335,7 +336,10 @@ public class Inventory3D : MonoBehaviour {
 				? ((GameObject)i).GetComponentsInChildren(typeof(SkinnedMeshRenderer))
 				: ((Component)i).GetComponentsInChildren(typeof(SkinnedMeshRenderer));
 			foreach (SkinnedMeshRenderer l in nr) DestroyImmediate(l);
-			Destroy((UnityEngine.Object)i);
+			var bone=i as Transform;
+			// a bone goes with its object; the namesake bones that other clothes hung on it stay on the skeleton
+			if (bone!=null) foreach (Transform b in bone.Cast<Transform>().ToArray()) if (b.name==bone.name) b.parent=bone.parent;
+			Destroy(bone!=null ? bone.gameObject : (UnityEngine.Object)i);
 		}
 	}
 

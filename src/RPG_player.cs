@@ -72,9 +72,9 @@ public class RPG_player : MonoBehaviour {
 
 		Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 		RaycastHit info;
-		Physics.Raycast(ray, out info, 200);
+		bool isHit=Physics.Raycast(ray, out info, 200);
 		
-		if(!isMove && !isRun && mouse_in() && !isDied && !isKicked && !isAttack)
+		if(isHit && !isMove && !isRun && mouse_in() && !isDied && !isKicked && !isAttack)
 			turn_to(info.point);
 		
 		if(item!=null && !isDied){
@@ -85,7 +85,7 @@ public class RPG_player : MonoBehaviour {
 			}
 		}
 
-		if(Input.GetMouseButton(0) && mouse_in() && !isDied && !isKicked && Time.time>timerAnim && enemy==null)
+		if(isHit && Input.GetMouseButton(0) && mouse_in() && !isDied && !isKicked && Time.time>timerAnim && enemy==null)
 			go_to(info.point);
 
 		step();

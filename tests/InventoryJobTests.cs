@@ -79,6 +79,21 @@ public class InventoryJobTests
 	}
 
 	[Fact]
+	public void ClothesTakenOffLeaveTheSkeletonAndOtherWornClothesKeepTheirBones()
+	{
+		Item armor = PickUp("Bronze Armor");
+		Item boots = Play.Get<Item>("Bronze Boots");
+		Inventory3D inv = Play.Get<Inventory3D>("Inventory");
+		Play.Do(Play.Over(armor.gameObject, invCam), "click 0", Play.Over(inv.clothes[1], invCam), "frames 2", "click 0", "frames 30");
+		Play.Do(Play.Over(boots.gameObject), "click 0", "frames 150");
+		Play.Do(Play.Over(boots.gameObject, invCam), "click 0", Play.Over(inv.clothes[4], invCam), "frames 2", "click 0", "frames 30");
+		Play.Do(Play.Over(armor.gameObject, invCam), "click 0", "mouse 300 300", "click 0", "frames 60");
+		Assert.Empty(inv.lHand.transform.Cast<Transform>());
+		Transform skeleton = inv.lHand.transform.parent;
+		Assert.All(Play.Find("BootsMesh(Clone)").GetComponentInChildren<SkinnedMeshRenderer>().bones, b => Assert.Equal(skeleton, b.parent.parent));
+	}
+
+	[Fact]
 	public void AWornWeaponSitsInAHandAddsStrengthAndLendsItsKick()
 	{
 		Item axe = PickUp("Axe");

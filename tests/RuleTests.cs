@@ -207,7 +207,9 @@ public class HudRuleTests
 	{
 		Texture2D bar = new Texture2D(32, 32);
 		Inventory.sset_dip(25, bar);
-		Assert.Equal(new float[] { 1, 1, 0, 0 }, new[] { 0, 24, 25, 31 }.Select(r => bar.GetPixel(5, r).a));
+		Assert.Equal(new float[] { 1, 1, 0, 0 }, new[] { 0, 23, 24, 31 }.Select(r => bar.GetPixel(5, r).a));
+		Inventory.sset_dip(100, bar);
+		Assert.Equal(0, bar.GetPixel(5, 0).a);
 		Inventory.sset_dip(0, bar);
 		Assert.Equal(1, bar.GetPixel(5, 31).a);
 	}
