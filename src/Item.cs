@@ -140,10 +140,10 @@ public class Item : MonoBehaviour
         tmpTexture2.Apply();
         tmpMaterials = new Array();
         tmpMaterials2 = new Array();
-        Material[] objMaterials = (Material[])Obj.renderer.materials;
+        Material[] objMaterials = Obj.renderer.materials;
         for (int i2 = 0; i2 < objMaterials.Length; i2++)
         {
-            tmpMaterials.Add(((Shader)objMaterials[i2].shader).name);
+            tmpMaterials.Add(objMaterials[i2].shader.name);
             if (objMaterials[i2].HasProperty("_Color"))
             {
                 tmpMaterials2.Add(objMaterials[i2].color.a);
@@ -163,10 +163,10 @@ public class Item : MonoBehaviour
         {
             if (shaded)
             {
-                Material[] objMaterials = (Material[])Obj.renderer.materials;
+                Material[] objMaterials = Obj.renderer.materials;
                 for (int i = 0; i < objMaterials.Length; i++)
                 {
-                    ((Material)objMaterials[i]).shader = Shader.Find((string)RuntimeServices.Coerce(tmpMaterials[num], typeof(string)));
+                    objMaterials[i].shader = Shader.Find((string)tmpMaterials[num]);
                     num++;
                 }
                 shaded = false;
@@ -229,10 +229,7 @@ public class Item : MonoBehaviour
     {
         if (inInv)
         {
-            checked
-            {
-                Inventory3D.busySet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, false);
-            }
+            Inventory3D.busySet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, false);
         }
         posInInv = 0;
         Obj.renderer.enabled = false;
@@ -244,14 +241,11 @@ public class Item : MonoBehaviour
         hovered = true;
         if (inInv)
         {
-            if (Input.GetMouseButtonUp(0) && (UnityEngine.Object)Inventory3D.currentItem == (UnityEngine.Object)null && Inventory3D.canTake)
+            if (Input.GetMouseButtonUp(0) && Inventory3D.currentItem == null && Inventory3D.canTake)
             {
                 if (!inClothes)
                 {
-                    checked
-                    {
-                        Inventory3D.busySet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, false);
-                    }
+                    Inventory3D.busySet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, false);
                 }
                 else
                 {
@@ -262,16 +256,13 @@ public class Item : MonoBehaviour
                 inClothes = false;
                 RPG_player.animKickName = string.Empty;
             }
-            if (!rotate && (UnityEngine.Object)Inventory3D.currentItem == (UnityEngine.Object)null)
+            if (!rotate && Inventory3D.currentItem == null)
             {
                 rotate = true;
             }
             if (!inClothes)
             {
-                checked
-                {
-                    Inventory3D.bgSet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, "green");
-                }
+                Inventory3D.bgSet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, "green");
             }
             else
             {
@@ -286,10 +277,10 @@ public class Item : MonoBehaviour
             }
             Cursor.getGlobal = true;
             int num = 0;
-            Material[] objMaterials = (Material[])Obj.renderer.materials;
+            Material[] objMaterials = Obj.renderer.materials;
             for (int i = 0; i < objMaterials.Length; i++)
             {
-                if (Convert.ToBoolean(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", tmpMaterials2[num], 0)))
+                if (Convert.ToSingle(tmpMaterials2[num]) > 0)
                 {
                     objMaterials[i].shader = Shader.Find("Toon/Basic Outline");
                 }
@@ -311,10 +302,7 @@ public class Item : MonoBehaviour
             rotate = false;
             if (!inClothes)
             {
-                checked
-                {
-                    Inventory3D.bgSet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, "gray");
-                }
+                Inventory3D.bgSet((int)sizeGlobal.x, (int)sizeGlobal.y, posInInv, "gray");
             }
             else
             {
@@ -326,10 +314,10 @@ public class Item : MonoBehaviour
             shaded = false;
             Cursor.getGlobal = false;
             num = 0;
-            Material[] objMaterials = (Material[])Obj.renderer.materials;
+            Material[] objMaterials = Obj.renderer.materials;
             for (int i = 0; i < objMaterials.Length; i++)
             {
-                objMaterials[i].shader = Shader.Find((string)RuntimeServices.Coerce(tmpMaterials[num], typeof(string)));
+                objMaterials[i].shader = Shader.Find((string)tmpMaterials[num]);
                 num++;
             }
         }
@@ -341,7 +329,7 @@ public class Item : MonoBehaviour
         {
             GUI.skin = itemSkin;
             Vector3 vector = Input.mousePosition;
-            string text = RuntimeServices.op_Addition(Lng.GetText(lngPos), " - 1");
+            string text = Lng.GetText(lngPos) + " - 1";
             float num = vector.x + 32;
             float num2 = (vector.y - Screen.height) * -1 + 32;
             if (inInv)
@@ -352,7 +340,7 @@ public class Item : MonoBehaviour
                 }
                 if (num2 + 200 > Screen.height)
                 {
-                    num2 = checked(Screen.height - 200);
+                    num2 = Screen.height - 200;
                 }
                 Rect position = new Rect(num, num2, 200, 200);
                 position = GUI.Window(10, position, DoItemWindow, text);
@@ -385,11 +373,11 @@ public class Item : MonoBehaviour
         {
             if (strength > 0f)
             {
-                GUI.Label(new Rect(5, 20, 100, 20), RuntimeServices.op_Addition(RuntimeServices.op_Addition(Lng.GetText(9), " "), strength.ToString()));
+                GUI.Label(new Rect(5, 20, 100, 20), Lng.GetText(9) + " " + strength.ToString());
             }
             if (defense > 0f)
             {
-                GUI.Label(new Rect(5, 40, 100, 20), RuntimeServices.op_Addition(RuntimeServices.op_Addition(Lng.GetText(10), " "), defense.ToString()));
+                GUI.Label(new Rect(5, 40, 100, 20), Lng.GetText(10) + " " + defense.ToString());
             }
             GUIStyle gUIStyle = new GUIStyle();
             gUIStyle.normal.textColor = new Color(0.35f, 0.75f, 0.94f);

@@ -19,8 +19,7 @@ public class Lng : MonoBehaviour
 
     public static string GetText(double pos)
     {
-        string text = (string)RuntimeServices.Coerce(langArr[checked((int)pos)], typeof(string));
-        return text;
+        return (string)langArr[(int)pos];
     }
 
     public void Main()

@@ -32,7 +32,7 @@ public class Loading : MonoBehaviour
     public void OnGUI()
     {
         GUI.skin = Skin;
-        GUI.Label(checked(new Rect(Screen.width / 2 - 20, Screen.height / 2 + 120, 100, 50)), Lng.GetText(12));
+        GUI.Label(new Rect(Screen.width / 2 - 20, Screen.height / 2 + 120, 100, 50), Lng.GetText(12));
     }
 
     public void Main()

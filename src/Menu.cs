@@ -41,7 +41,7 @@ public class Menu : MonoBehaviour
 
     public void Start()
     {
-        loginPos = new Vector2((checked(Screen.width / 2 - menuTexture.width / 2)), Screen.height);
+        loginPos = new Vector2(Screen.width / 2 - menuTexture.width / 2, Screen.height);
         Logo = GameObject.FindWithTag("Logo");
         Logo.renderer.enabled = false;
         Server_ok = true;
@@ -65,7 +65,7 @@ public class Menu : MonoBehaviour
 
     public void login_wins()
     {
-        if (login_show && loginPos.y > checked(Screen.height - menuTexture.height + 10))
+        if (login_show && loginPos.y > Screen.height - menuTexture.height + 10)
         {
             loginPos.y = loginPos.y - 400 * Time.deltaTime;
         }

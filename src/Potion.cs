@@ -31,13 +31,10 @@ public class Potion : MonoBehaviour
 
     public void OnMouseOver()
     {
-        if (script.inInv && Input.GetMouseButtonUp(1) && (UnityEngine.Object)Inventory3D.currentItem == (UnityEngine.Object)null)
+        if (script.inInv && Input.GetMouseButtonUp(1) && Inventory3D.currentItem == null)
         {
             audio.PlayOneShot(potSound);
-            UnityRuntimeServices.Invoke(playr.GetComponent("RPG_player"), "doctor", new object[]
-			{
-				healthNum
-			}, typeof(MonoBehaviour));
+            ((RPG_player)playr.GetComponent("RPG_player")).doctor(healthNum);
             script.del();
         }
     }

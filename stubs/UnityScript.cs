@@ -1,8 +1,5 @@
 // Stand-in for UnityScript.Lang, the runtime library of the engine's UnityScript language: the dynamic
-// Array (on Boo.Lang's List) and UnityRuntimeServices, which hands calls on to Boo.Lang's RuntimeServices.
-using System;
-using Boo.Lang.Runtime;
-
+// Array, on Boo.Lang's List.
 namespace UnityScript.Lang
 {
 	public class Array : Boo.Lang.List<object>
@@ -24,13 +21,5 @@ namespace UnityScript.Lang
 		public int length { get { return Count; } }
 
 		public static implicit operator Array(System.Array items) { return new Array(items); }
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static object Invoke(object target, string name, object[] args, Type scriptBaseType)
-		{
-			return RuntimeServices.Invoke(target, name, args);
-		}
 	}
 }
