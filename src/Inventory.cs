@@ -153,9 +153,8 @@ public void OnGUI () {
 			invCam.rect = new Rect( 0, 0, 1, 1 );
 			
 			if (showChr) {
-				int val = -4;
 				Vector3 trans = invCam.transform.localPosition;
-				trans.x = val;
+				trans.x = -4;
 				invCam.transform.localPosition = trans;
 				GUI.Label(new Rect(500,6,100,25), Lng.GetText(3));
 				if (GUI.Button (new Rect(413,443,24,24), string.Empty, muButton)) shI();
@@ -163,9 +162,8 @@ public void OnGUI () {
 				GUI.Label(new Rect(480,425,300,20), RPG_player.money.ToString(), tmpStyle);
 				
 			} else {
-				float val = 23.5f * -1;
 				Vector3 trans = invCam.transform.localPosition;
-				trans.x = val;
+				trans.x = -23.5f;
 				invCam.transform.localPosition = trans;
 				GUI.Label(new Rect(800,6,100,25), Lng.GetText(3));
 				if (GUI.Button (new Rect(690,443,24,24), string.Empty, muButton)) shI();
@@ -190,9 +188,9 @@ public void OnGUI () {
 		GUI.Label(new Rect(30,65,100,25),Lng.GetText(8)+" "+RPG_player.exp);
 		GUI.Label(new Rect(30,85,100,25),Lng.GetText(6)+" "+Mathf.Round(RPG_player.health));
 		GUI.Label(new Rect(30,105,100,25),Lng.GetText(7)+" "+Mathf.Round(RPG_player.mana));
-		GUI.Label(new Rect(30,125,100,25),Lng.GetText(9)+" "+Mathf.Round(RPG_player.strength)+" + "+Mathf.Round((float)RPG_player.addStr));
-		GUI.Label(new Rect(30,145,100,25),Lng.GetText(10)+" "+Mathf.Round(RPG_player.defense)+" + "+Mathf.Round((float)RPG_player.addDef));
-		GUI.Label(new Rect(30,165,100,25),Lng.GetText(11)+" "+Mathf.Round(RPG_player.kickRate)+" + "+Mathf.Round((float)RPG_player.addKr));
+		GUI.Label(new Rect(30,125,100,25),Lng.GetText(9)+" "+Mathf.Round(RPG_player.strength)+" + "+Mathf.Round(RPG_player.addStr));
+		GUI.Label(new Rect(30,145,100,25),Lng.GetText(10)+" "+Mathf.Round(RPG_player.defense)+" + "+Mathf.Round(RPG_player.addDef));
+		GUI.Label(new Rect(30,165,100,25),Lng.GetText(11)+" "+Mathf.Round(RPG_player.kickRate)+" + "+Mathf.Round(RPG_player.addKr));
 		
 		GUI.Label(new Rect(50, 440,100,20), "FPS "+fps_val);
 		

@@ -292,9 +292,9 @@ public class Inventory3D : MonoBehaviour {
 			GameObject worn=(GameObject)Instantiate((UnityEngine.Object)what,target.transform.position,target.transform.rotation);
 			deleted.Add(worn);worn.transform.localScale=new Vector3(1,1,1);
 			if (clothes[currentItem.GetComponent<Item>().newPosInClothes].transform.localPosition.x>0){
-				var tmpTr=lHand.transform;worn.transform.parent=tmpTr;
+				worn.transform.parent=lHand.transform;
 			} else {
-				var tmpTr=rHand.transform;worn.transform.parent=tmpTr;
+				worn.transform.parent=rHand.transform;
 			}
 			worn.transform.localPosition=Vector3.zero;worn.transform.localRotation=Quaternion.identity;
 		}

@@ -158,7 +158,6 @@ public class Item : MonoBehaviour
 
     public void Update()
     {
-        int num = 0;
         if (inInv)
         {
             if (shaded)
@@ -166,8 +165,7 @@ public class Item : MonoBehaviour
                 Material[] objMaterials = Obj.renderer.materials;
                 for (int i = 0; i < objMaterials.Length; i++)
                 {
-                    objMaterials[i].shader = Shader.Find((string)tmpMaterials[num]);
-                    num++;
+                    objMaterials[i].shader = Shader.Find((string)tmpMaterials[i]);
                 }
                 shaded = false;
             }
@@ -276,15 +274,13 @@ public class Item : MonoBehaviour
                 shaded = true;
             }
             Cursor.getGlobal = true;
-            int num = 0;
             Material[] objMaterials = Obj.renderer.materials;
             for (int i = 0; i < objMaterials.Length; i++)
             {
-                if (Convert.ToSingle(tmpMaterials2[num]) > 0)
+                if (Convert.ToSingle(tmpMaterials2[i]) > 0)
                 {
                     objMaterials[i].shader = Shader.Find("Toon/Basic Outline");
                 }
-                num++;
             }
             if (Input.GetMouseButtonDown(0))
             {
@@ -296,7 +292,6 @@ public class Item : MonoBehaviour
     public void OnMouseExit()
     {
         hovered = false;
-        int num;
         if (inInv)
         {
             rotate = false;
@@ -313,12 +308,10 @@ public class Item : MonoBehaviour
         {
             shaded = false;
             Cursor.getGlobal = false;
-            num = 0;
             Material[] objMaterials = Obj.renderer.materials;
             for (int i = 0; i < objMaterials.Length; i++)
             {
-                objMaterials[i].shader = Shader.Find((string)tmpMaterials[num]);
-                num++;
+                objMaterials[i].shader = Shader.Find((string)tmpMaterials[i]);
             }
         }
     }
@@ -379,8 +372,6 @@ public class Item : MonoBehaviour
             {
                 GUI.Label(new Rect(5, 40, 100, 20), Lng.GetText(10) + " " + defense.ToString());
             }
-            GUIStyle gUIStyle = new GUIStyle();
-            gUIStyle.normal.textColor = new Color(0.35f, 0.75f, 0.94f);
         }
     }
 

@@ -308,7 +308,7 @@ public class Monster : MonoBehaviour {
 		if(Time.time > timerAnim)
 		{
 			nameAnim = anim;
-			timerAnim = Time.time*1+System.Convert.ToSingle(time_to)*1;
+			timerAnim = Time.time+System.Convert.ToSingle(time_to);
 		}
 	}
 	
@@ -325,7 +325,7 @@ public class Monster : MonoBehaviour {
 	{
 		// val can be any convertible value, and its text appears after a minus sign in the damage
 		// label.
-		health = health - 1*System.Convert.ToSingle(val);
+		health = health - System.Convert.ToSingle(val);
 		isKicked = true;
 		gtext.text = "-"+ val;
 	}

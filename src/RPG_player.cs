@@ -207,7 +207,7 @@ public class RPG_player : MonoBehaviour {
 	public void go_anim_queue(object anim, object time_to){ /*timer_to sekundach*/
 		if(Time.time>timerAnim){
 			nameAnim=anim;
-			timerAnim=Time.time*1+Convert.ToSingle(time_to)*1; 
+			timerAnim=Time.time+Convert.ToSingle(time_to);
 		}
 	} //END FUNCTION go_anim_queue
 
@@ -220,12 +220,12 @@ public class RPG_player : MonoBehaviour {
 
 	public void kick(object val){
 		float damage=Convert.ToSingle(val);
-		var property=(defense+addDef)*4/(damage*1)*0.01f;
+		var property=(defense+addDef)*4/damage*0.01f;
 		print(property);
-		if(property<1) damage-=(damage*1)*property;
+		if(property<1) damage-=damage*property;
 		damage=Mathf.Round(damage);
 		if(damage<0) damage=0;
-		health-=1*damage;
+		health-=damage;
 		isKicked=true;
 		if(damage == 0){
 			gtext.text=Lng.GetText(500); /*miss*/
@@ -241,7 +241,7 @@ public class RPG_player : MonoBehaviour {
 	} //END FUNCTION kick
 
 	public void doctor(object val){
-		health+=1*Convert.ToSingle(val);
+		health+=Convert.ToSingle(val);
 		if(health>maxHealth) health=maxHealth;
 	} //END FUNCTION doctor
 

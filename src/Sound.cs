@@ -11,7 +11,7 @@ public class Sound : MonoBehaviour {
 	private float timea=10;
 
 	public void Update () {
-		timea+=Time.deltaTime*1;
+		timea+=Time.deltaTime;
 		if(timea>10){
 			timea=0;
 			audio.clip=Forest_snd;
