@@ -18,7 +18,7 @@ public class EquipmentWearer : MonoBehaviour {
 	public void wear(object what, object onObj){
 		GameObject target=(GameObject)onObj;
 		GameObject worn=(GameObject)Instantiate((UnityEngine.Object)what,target.transform.position,target.transform.rotation);
-		worn.transform.localScale=new Vector3(1,1,1);
+		worn.transform.localScale=Vector3.one;
 		worn.transform.parent=transform.gameObject.transform;
 
 		var showObj=worn.GetComponentInChildren<SkinnedMeshRenderer>();

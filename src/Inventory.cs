@@ -142,7 +142,7 @@ public class Inventory : MonoBehaviour {
 	
 public void OnGUI () {
 		Vector3 mp = new Vector3 (1f * Screen.width/960, 1f * Screen.height/540, 1f);
-		Matrix4x4 scaleMatrix = Matrix4x4.TRS (new Vector3 (0f, 0f, 0f), Quaternion.identity, mp);
+		Matrix4x4 scaleMatrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, mp);
 		GUI.matrix = scaleMatrix;
 		
 		chrRect = new Rect( 675, 0, 285, 470 );

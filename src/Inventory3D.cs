@@ -276,7 +276,7 @@ public class Inventory3D : MonoBehaviour {
 		UnityScript.Lang.Array deleted=(UnityScript.Lang.Array)delArr;
 		if (clothType=="Body"||clothType=="Gloves"||clothType=="Pants"||clothType=="Boots"||clothType=="Cap"){
 			GameObject worn=(GameObject)Instantiate((UnityEngine.Object)what,target.transform.position,target.transform.rotation);
-			deleted.Add(worn);worn.transform.localScale=new Vector3(1,1,1);worn.transform.parent=target.transform;
+			deleted.Add(worn);worn.transform.localScale=Vector3.one;worn.transform.parent=target.transform;
 			var sourceBones = worn.GetComponentInChildren<SkinnedMeshRenderer>().bones;
 			var targetBones = target.GetComponentsInChildren<SkinnedMeshRenderer>();
 			foreach (Transform bone in sourceBones) {
@@ -290,7 +290,7 @@ public class Inventory3D : MonoBehaviour {
 			}
 		} else if (clothType=="LR"){
 			GameObject worn=(GameObject)Instantiate((UnityEngine.Object)what,target.transform.position,target.transform.rotation);
-			deleted.Add(worn);worn.transform.localScale=new Vector3(1,1,1);
+			deleted.Add(worn);worn.transform.localScale=Vector3.one;
 			if (clothes[currentItem.GetComponent<Item>().newPosInClothes].transform.localPosition.x>0){
 				worn.transform.parent=lHand.transform;
 			} else {

@@ -342,7 +342,7 @@ public class Item : MonoBehaviour
             else
             {
                 GUIStyle gUIStyle = new GUIStyle();
-                gUIStyle.normal.textColor = new Color(1f, 1f, 1f);
+                gUIStyle.normal.textColor = Color.white;
                 gUIStyle.normal.background = tmpTexture2;
                 gUIStyle.alignment = TextAnchor.UpperCenter;
                 num = vector.x + 32;

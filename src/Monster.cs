@@ -416,7 +416,7 @@ public class Monster : MonoBehaviour {
 
 			// The number of filled columns scales with health: 50 of 100 fills 150 of the 300
 			// columns, and the rest are drawn at 0.3 alpha.
-			float width=300*(health*100/maxHealth)/100;
+			float width=tmpTexture.width*(health*100/maxHealth)/100;
 	        
 	        // Every pixel is rewritten and uploaded on each OnGUI call while the monster is
 	        // hovered.
