@@ -5,8 +5,8 @@ using Boo.Lang.Runtime;
 [Serializable]
 
 public class CollisionLogger : MonoBehaviour {
-	public void OnTriggerEnter(Collider collision) {
-		print(collision.name);
+	public void OnTriggerEnter(Collider other) {
+		print(other.name);
 	}
 	
 	public void OnCollisionEnter(Collision collision) {

@@ -41,8 +41,8 @@ public void OnGUI () {
 			audio.PlayOneShot(iWindow);
 		}
 		if (showSettings) {
-			Rect Window = new Rect(Screen.width / 2 -160, Screen.height / 2 -160, 320, 320);
-			Window = GUI.Window (999, Window, DoMyWindow2, Lng.GetText(1));
+			Rect window = new Rect(Screen.width / 2 -160, Screen.height / 2 -160, 320, 320);
+			window = GUI.Window (999, window, DoMyWindow2, Lng.GetText(1));
 			GUI.BringWindowToFront(999);
 		}
 		

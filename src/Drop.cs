@@ -14,7 +14,7 @@ public GameObject[] clothes10;
 public GameObject[] clothes20;
 public GameObject[] clothes100;
 public GameObject[] clothesAll;
-private GameObject arr;
+private GameObject prefab;
 
 public void Update () {
 	if (drop && Time.time>dropTime) {
@@ -33,33 +33,33 @@ public static void item (double strength, Vector3 trans) {
 
 public void dropi(double strength, Vector3 trans) {
 	
-	int vals;
+	int index;
 	if (strength>0 && strength<6) {
-		vals = Random.Range(0, clothes5.Length);
-		arr = clothes5[vals];
+		index = Random.Range(0, clothes5.Length);
+		prefab = clothes5[index];
 	}
 				
 	if (strength>5 && strength<11) {
-		vals = Random.Range(0, clothes10.Length);
-		arr = clothes10[vals];
+		index = Random.Range(0, clothes10.Length);
+		prefab = clothes10[index];
 	}
 				
 	if (strength>10 && strength<21) {
-		vals = Random.Range(0, clothes20.Length);
-		arr = clothes20[vals];
+		index = Random.Range(0, clothes20.Length);
+		prefab = clothes20[index];
 	}
 	
 	if (strength>20) {
-		vals = Random.Range(0, clothes100.Length);
-		arr = clothes100[vals];
+		index = Random.Range(0, clothes100.Length);
+		prefab = clothes100[index];
 	}
 	
-	int valsAll = Random.Range(0,10);
-	if (valsAll == 2) {
-		vals = Random.Range(0, clothesAll.Length);
-		arr = clothesAll[vals];
+	int roll = Random.Range(0,10);
+	if (roll == 2) {
+		index = Random.Range(0, clothesAll.Length);
+		prefab = clothesAll[index];
 	}
 	
-	GameObject instantiated = (GameObject)Object.Instantiate(arr, trans, Quaternion.identity);
+	GameObject instantiated = (GameObject)Object.Instantiate(prefab, trans, Quaternion.identity);
 	instantiated.GetComponent<Item>().drop();
 }}

@@ -21,13 +21,13 @@ public class EquipmentWearer : MonoBehaviour {
 		worn.transform.localScale=Vector3.one;
 		worn.transform.parent=transform.gameObject.transform;
 
-		var showObj=worn.GetComponentInChildren<SkinnedMeshRenderer>();
-		var objFromCharsc=target.GetComponentsInChildren<SkinnedMeshRenderer>();
-		foreach (var bone in showObj.bones)
-			foreach(var bch in objFromCharsc)
-				foreach(var bned in bch.bones)
-					if(bned.name==bone.name){
-						reset2(bone,bned);
+		var wornSkin=worn.GetComponentInChildren<SkinnedMeshRenderer>();
+		var targetSkins=target.GetComponentsInChildren<SkinnedMeshRenderer>();
+		foreach (var bone in wornSkin.bones)
+			foreach(var skin in targetSkins)
+				foreach(var targetBone in skin.bones)
+					if(targetBone.name==bone.name){
+						reset2(bone,targetBone);
 					}
 	}//end FUNCTION wear
 
@@ -35,24 +35,24 @@ public class EquipmentWearer : MonoBehaviour {
 	{
 	    obj.localPosition = Vector3.zero;
     	obj.localRotation = Quaternion.identity;
-	    foreach(Transform transform in obj){
-	        reset(transform); 
+	    foreach(Transform child in obj){
+	        reset(child); 
 	    }
 	}//end FUNCTION reset
 
-	private void reset2(Transform obj1, Transform obj2)
+	private void reset2(Transform bone, Transform targetBone)
 	{
-    	obj1.parent=obj2;
-    	obj1.position=obj2.position;
-	    reset(obj1);
-	    foreach(Transform transform in obj2){
-	        foreach(Transform transform2 in obj1.Cast<Transform>().ToArray()){
-				if(transform2.name==transform.name){
-	        		reset2(transform2,transform); 
+    	bone.parent=targetBone;
+    	bone.position=targetBone.position;
+	    reset(bone);
+	    foreach(Transform targetChild in targetBone){
+	        foreach(Transform child in bone.Cast<Transform>().ToArray()){
+				if(child.name==targetChild.name){
+	        		reset2(child,targetChild); 
 	        	}
 	        }
 	    }
-	}//end FUNCTION reset
+	}//end FUNCTION reset2
 
 	public void Update () {
 		TargetObject.transform.Rotate(0, 0, 150 * Time.deltaTime);

@@ -141,8 +141,8 @@ public class Inventory : MonoBehaviour {
 	}
 	
 public void OnGUI () {
-		Vector3 mp = new Vector3 (1f * Screen.width/960, 1f * Screen.height/540, 1f);
-		Matrix4x4 scaleMatrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, mp);
+		Vector3 scale = new Vector3 (1f * Screen.width/960, 1f * Screen.height/540, 1f);
+		Matrix4x4 scaleMatrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, scale);
 		GUI.matrix = scaleMatrix;
 		
 		chrRect = new Rect( 675, 0, 285, 470 );

@@ -26,14 +26,14 @@ public class Inventory3D : MonoBehaviour {
 	public static int addPos=0;
 	public static Vector3 marginInv=new Vector3(0,3,-3);
 	public static Vector3 marginInvCloth=new Vector3(0,0,-1);
-	public static object pos;
+	public static Transform invTransform;
 	public static int CellIndex;
 	public static bool checkBodyParts=true;
 
 	public void Start () 
 	{
 		clothes_stat=clothes;
-		pos=transform;
+		invTransform=transform;
 		cells=new UnityScript.Lang.Array();
 		items=new UnityScript.Lang.Array();
 		for(var a=1;a<9;a++){
@@ -45,7 +45,7 @@ public class Inventory3D : MonoBehaviour {
 						transform.position.z-i*2.2f-3), 
 					transform.rotation);
 				GameObject cell=(GameObject)cells[CellIndex];
-				cell.transform.parent=(Transform)pos;
+				cell.transform.parent=invTransform;
 				Vector3 scale=cell.transform.localScale;
 				scale.x=.23f;
 				scale.z=.23f;
@@ -71,30 +71,30 @@ public class Inventory3D : MonoBehaviour {
 				ray.origin=ray.origin-ci.marginInv;
 				hits=Physics.RaycastAll(ray.origin, ray.direction, 20);
 				for(var i=1;i<cells.length;i++){
-					var st=false;
+					var found=false;
 					for (var j=0;j<hits.Length;j++) {
 						var hit = hits[j]; 
 						if (Vector3.Distance (hit.point, ((GameObject)cells[i]).transform.position) < 1.5f){
 							ci.newPosInInv=i;
-							st=true;
+							found=true;
 							break;
 						}
 					}
-					if(st)break;
+					if(found)break;
 				}
 				ray.origin=ray.origin+ci.marginInv;
 				hits=Physics.RaycastAll(ray.origin, ray.direction, 20);
 				for(var i=1;i<clothes.Length;i++){
-					var st=false;
+					var found=false;
 					for (var j=0;j<hits.Length;j++) {
 						var hit = hits[j]; 
 						if (Vector3.Distance (hit.point, clothes[i].transform.position) < 2){
 							ci.newPosInClothes=i;
-							st=true;
+							found=true;
 							break;
 						}
 					}
-					if(st)break;
+					if(found)break;
 				}
 			}
 			if (canAddInPos(ci.sizeGlobal,ci.newPosInInv)&&!RPG_player.mouse_in()) bgSet((int)ci.sizeGlobal.x,(int)ci.sizeGlobal.y,ci.newPosInInv,"green");
@@ -135,12 +135,12 @@ public class Inventory3D : MonoBehaviour {
 		if (Time.time>tmpTime){
 			tmpTime=Time.time+.5f;var i=0;var sadd=0;var dadd=0;
 			while(i<items.length){
-				var a=(GameObject)items[i];
-				var c=a.GetComponent<Item>();
-				if (c.deleted){Destroy(a,1);items.RemoveAt(i);clearAll();}else{
-					if (c.inClothes){
-						sadd=sadd + (int)c.strength;
-						dadd=dadd + (int)c.defense;
+				var itemObject=(GameObject)items[i];
+				var item=itemObject.GetComponent<Item>();
+				if (item.deleted){Destroy(itemObject,1);items.RemoveAt(i);clearAll();}else{
+					if (item.inClothes){
+						sadd=sadd + (int)item.strength;
+						dadd=dadd + (int)item.defense;
 					}
 					i++;
 				}
@@ -157,7 +157,7 @@ public class Inventory3D : MonoBehaviour {
 	public static void addItem(object item){
 		GameObject itemObject=(GameObject)item;
 		if (canAdd(itemObject.GetComponent<Item>().sizeGlobal)){
-			itemObject.transform.parent=(Transform)pos;
+			itemObject.transform.parent=invTransform;
 			itemObject.transform.localScale=new Vector3(4,4,4);
 			itemObject.transform.position=((GameObject)cells[addPos]).transform.position;
 			itemObject.transform.position=itemObject.transform.position+itemObject.GetComponent<Item>().marginInv;
@@ -173,18 +173,18 @@ public class Inventory3D : MonoBehaviour {
 	public static bool canAdd(object sz){
 		float sx=sizeValue(sz,"x");
 		float sy=sizeValue(sz,"y");
-		var tmpB=true;
+		var fits=true;
 		for(var i=1;i<9;i++){
 			for(var j=1;j<9;j++){
 				CellIndex=j+(i-1)*10-(2*i-1)+1;
 				if (CellIndex<cells.length&&((GameObject)cells[CellIndex]).GetComponent<Cell>().free&&(j+sy<10)&&(i+sx<10)){
-					tmpB=true;addPos=CellIndex;
+					fits=true;addPos=CellIndex;
 					for (var c=0;c<sx;c++) {
 						for (var d=0;d<sy;d++) {
 							CellIndex=GridToIndex(i+c,j+d);
-							if(!((GameObject)cells[CellIndex]).GetComponent<Cell>().free)tmpB=false;
+							if(!((GameObject)cells[CellIndex]).GetComponent<Cell>().free)fits=false;
 					}}
-					if(tmpB){busySet((int)sx,(int)sy,addPos,true); return true;}
+					if(fits){busySet((int)sx,(int)sy,addPos,true); return true;}
 				}
 			}
 		}
@@ -195,28 +195,28 @@ public class Inventory3D : MonoBehaviour {
 		if(Convert.ToSingle(pos)>0){
 			float sx=sizeValue(sz,"x");
 			float sy=sizeValue(sz,"y");
-			var tmpB=true;
+			var fits=true;
 			CellIndex=Convert.ToInt32(pos);
-			var itm=Mathf.Ceil(Convert.ToSingle(pos)/8f);
-			var ijt=Mathf.Round(Convert.ToSingle(pos)-itm*8)+8;
-			if(((GameObject)cells[CellIndex]).GetComponent<Cell>().free && (ijt+sy<10) && (itm+sx<10)) {
-				tmpB=true;
+			var column=Mathf.Ceil(Convert.ToSingle(pos)/8f);
+			var row=Mathf.Round(Convert.ToSingle(pos)-column*8)+8;
+			if(((GameObject)cells[CellIndex]).GetComponent<Cell>().free && (row+sy<10) && (column+sx<10)) {
+				fits=true;
 				for (var c=0;c<sx;c++) {
 					for (var d=0;d<sy;d++) {
-						CellIndex=GridToIndex(itm+c,ijt+d);
-						if(CellIndex>0&&!((GameObject)cells[CellIndex]).GetComponent<Cell>().free)tmpB=false;
+						CellIndex=GridToIndex(column+c,row+d);
+						if(CellIndex>0&&!((GameObject)cells[CellIndex]).GetComponent<Cell>().free)fits=false;
 					}
 				}
-				if(tmpB){return true;}
+				if(fits){return true;}
 			}
 			return false;
 		}
 		return false;
 	}
 
-	public bool checkInCloth(object pos,object ligt){
+	public bool checkInCloth(object pos,object highlight){
 		int index=Convert.ToInt32(pos);
-		bool light=Convert.ToBoolean(ligt);
+		bool light=Convert.ToBoolean(highlight);
 		if (index>0){
 			var c=clothes[index].GetComponent<Cloth>();
 			if (c.free&&(clothes[index].name==currentItem.GetComponent<Item>().clothType)){
@@ -231,11 +231,11 @@ public class Inventory3D : MonoBehaviour {
 	}
 
 	public static void busySet(int sx,int sy,int pos,bool typ){
-		var itm=Mathf.Ceil(pos/8f);
-		var ijt=Mathf.Round(pos-itm*8)+8;
+		var column=Mathf.Ceil(pos/8f);
+		var row=Mathf.Round(pos-column*8)+8;
 		for(var i=0;i<sx;i++){
 			for(var j=0;j<sy;j++){
-				CellIndex=GridToIndex(itm+i,ijt+j);
+				CellIndex=GridToIndex(column+i,row+j);
 				if(CellIndex>0)((GameObject)cells[CellIndex]).GetComponent<Cell>().busy(typ);
 			}
 		}
@@ -246,11 +246,11 @@ public class Inventory3D : MonoBehaviour {
 	}
 
 	public static void bgSet(int sx,int sy,int pos,string typ){
-		var itm=Mathf.Ceil(pos/8f);
-		var ijt=Mathf.Round(pos-itm*8)+8;
+		var column=Mathf.Ceil(pos/8f);
+		var row=Mathf.Round(pos-column*8)+8;
 		for(var i=0;i<sx;i++){
 			for(var j=0;j<sy;j++){
-				CellIndex=GridToIndex(itm+i,ijt+j);
+				CellIndex=GridToIndex(column+i,row+j);
 				if(CellIndex>0)((GameObject)cells[CellIndex]).GetComponent<Cell>().bg(typ);
 			}
 		}
@@ -278,12 +278,12 @@ public class Inventory3D : MonoBehaviour {
 			GameObject worn=(GameObject)Instantiate((UnityEngine.Object)what,target.transform.position,target.transform.rotation);
 			deleted.Add(worn);worn.transform.localScale=Vector3.one;worn.transform.parent=target.transform;
 			var sourceBones = worn.GetComponentInChildren<SkinnedMeshRenderer>().bones;
-			var targetBones = target.GetComponentsInChildren<SkinnedMeshRenderer>();
+			var targetSkins = target.GetComponentsInChildren<SkinnedMeshRenderer>();
 			foreach (Transform bone in sourceBones) {
-				foreach (SkinnedMeshRenderer ao in targetBones) {
-					foreach (Transform ab in ao.bones) {
-						if (ab.name == bone.name) {
-							reset2(bone,ab,delArr);
+				foreach (SkinnedMeshRenderer skin in targetSkins) {
+					foreach (Transform targetBone in skin.bones) {
+						if (targetBone.name == bone.name) {
+							reset2(bone,targetBone,delArr);
 						}
 					}
 				}
@@ -300,30 +300,30 @@ public class Inventory3D : MonoBehaviour {
 		}
 	}
 
-	public void hideShowBodyParts(object pname,object sh){
+	public void hideShowBodyParts(object pname,object hide){
 		string partName=pname as string;
-		var sh01=Shader.Find("Transparent/Diffuse");
-		if (!Convert.ToBoolean(sh)) sh01=Shader.Find("Diffuse"); else sh01=Shader.Find("Transparent/Diffuse");
-		if (partName=="Cap") objCap.renderer.material.shader=sh01;
-		if (partName=="Boots") objBoots.renderer.material.shader=sh01;
-		if (partName=="Pants") objPants.renderer.material.shader=sh01;
-		if (partName=="Gloves") objGloves.renderer.material.shader=sh01;
-		if (partName=="Body")  objBody.renderer.material.shader=sh01;
+		var shader=Shader.Find("Transparent/Diffuse");
+		if (!Convert.ToBoolean(hide)) shader=Shader.Find("Diffuse"); else shader=Shader.Find("Transparent/Diffuse");
+		if (partName=="Cap") objCap.renderer.material.shader=shader;
+		if (partName=="Boots") objBoots.renderer.material.shader=shader;
+		if (partName=="Pants") objPants.renderer.material.shader=shader;
+		if (partName=="Gloves") objGloves.renderer.material.shader=shader;
+		if (partName=="Body")  objBody.renderer.material.shader=shader;
 	}
 
 	private void reset (Transform obj) {
 		obj.localPosition = Vector3.zero;
 		obj.localRotation = Quaternion.identity;
-		foreach (Transform j in obj) reset (j);
+		foreach (Transform child in obj) reset (child);
 	}
 
-	private void reset2 (Transform obj,Transform obj2,object delArr) {
-		((UnityScript.Lang.Array)delArr).Add(obj);obj.parent=obj2;obj.position=obj2.position;
-		reset(obj);
-		foreach (Transform a in obj2) {
-			foreach (Transform i in obj.Cast<Transform>().ToArray()) {
-				if (i.name == a.name) {
-					reset2(i,a,delArr);
+	private void reset2 (Transform bone,Transform targetBone,object delArr) {
+		((UnityScript.Lang.Array)delArr).Add(bone);bone.parent=targetBone;bone.position=targetBone.position;
+		reset(bone);
+		foreach (Transform targetChild in targetBone) {
+			foreach (Transform child in bone.Cast<Transform>().ToArray()) {
+				if (child.name == targetChild.name) {
+					reset2(child,targetChild,delArr);
 				}
 			}
 		}
@@ -331,25 +331,25 @@ public class Inventory3D : MonoBehaviour {
 
 	private void clearArr(UnityScript.Lang.Array Arr){
 		while(Arr.length>0){
-			var i=Arr.Pop();
-			Component[] nr = i is GameObject
-				? ((GameObject)i).GetComponentsInChildren(typeof(SkinnedMeshRenderer))
-				: ((Component)i).GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-			foreach (SkinnedMeshRenderer l in nr) DestroyImmediate(l);
-			var bone=i as Transform;
+			var obj=Arr.Pop();
+			Component[] skins = obj is GameObject
+				? ((GameObject)obj).GetComponentsInChildren(typeof(SkinnedMeshRenderer))
+				: ((Component)obj).GetComponentsInChildren(typeof(SkinnedMeshRenderer));
+			foreach (SkinnedMeshRenderer skin in skins) DestroyImmediate(skin);
+			var bone=obj as Transform;
 			// a bone goes with its object; the namesake bones that other clothes hung on it stay on the skeleton
-			if (bone!=null) foreach (Transform b in bone.Cast<Transform>().ToArray()) if (b.name==bone.name) b.parent=bone.parent;
-			Destroy(bone!=null ? bone.gameObject : (UnityEngine.Object)i);
+			if (bone!=null) foreach (Transform child in bone.Cast<Transform>().ToArray()) if (child.name==bone.name) child.parent=bone.parent;
+			Destroy(bone!=null ? bone.gameObject : (UnityEngine.Object)obj);
 		}
 	}
 
 	public static int GridToIndex(object i,object j){
 		float x=Convert.ToSingle(i);
 		float y=Convert.ToSingle(j);
-		int Asd=0;
-		if(x==1)Asd=Convert.ToInt32(x*y);
-		if (x>1) Asd=Convert.ToInt32(8*(x-1)+y);
-		if (Asd<65&&Asd>0)return Asd;
+		int index=0;
+		if(x==1)index=Convert.ToInt32(x*y);
+		if (x>1) index=Convert.ToInt32(8*(x-1)+y);
+		if (index<65&&index>0)return index;
 		return 0;
 	}
 

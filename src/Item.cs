@@ -141,12 +141,12 @@ public class Item : MonoBehaviour
         tmpMaterials = new Array();
         tmpMaterials2 = new Array();
         Material[] objMaterials = Obj.renderer.materials;
-        for (int i2 = 0; i2 < objMaterials.Length; i2++)
+        for (int i = 0; i < objMaterials.Length; i++)
         {
-            tmpMaterials.Add(objMaterials[i2].shader.name);
-            if (objMaterials[i2].HasProperty("_Color"))
+            tmpMaterials.Add(objMaterials[i].shader.name);
+            if (objMaterials[i].HasProperty("_Color"))
             {
-                tmpMaterials2.Add(objMaterials[i2].color.a);
+                tmpMaterials2.Add(objMaterials[i].color.a);
             }
             else
             {
@@ -184,18 +184,18 @@ public class Item : MonoBehaviour
         }
         else if (dropped)
         {
-            Vector3 vector = transform.position;
-            vector.y = transform.position.y + 10 * Time.deltaTime * cons;
-            transform.position = vector;
+            Vector3 position = transform.position;
+            position.y = transform.position.y + 10 * Time.deltaTime * cons;
+            transform.position = position;
             transform.Rotate(300 * Time.deltaTime, 0f, 0f);
             if (Time.time > dropTime)
             {
                 dropTime = Time.time + 0.2f;
                 if (tmpPos.y >= transform.position.y)
                 {
-                    vector = transform.position;
-                    vector.y = tmpPos.y;
-                    transform.position = vector;
+                    position = transform.position;
+                    position.y = tmpPos.y;
+                    transform.position = position;
                     transform.Rotate(UnityEngine.Random.Range(0, 360), 0f, 0f);
                     dropped = false;
                     cons = 1;
@@ -321,41 +321,39 @@ public class Item : MonoBehaviour
         if (hovered)
         {
             GUI.skin = itemSkin;
-            Vector3 vector = Input.mousePosition;
+            Vector3 mouse = Input.mousePosition;
             string text = Lng.GetText(lngPos) + " - 1";
-            float num = vector.x + 32;
-            float num2 = (vector.y - Screen.height) * -1 + 32;
+            float x = mouse.x + 32;
+            float y = (mouse.y - Screen.height) * -1 + 32;
             if (inInv)
             {
-                if (num + 200 > Screen.width)
+                if (x + 200 > Screen.width)
                 {
-                    num -= 264;
+                    x -= 264;
                 }
-                if (num2 + 200 > Screen.height)
+                if (y + 200 > Screen.height)
                 {
-                    num2 = Screen.height - 200;
+                    y = Screen.height - 200;
                 }
-                Rect position = new Rect(num, num2, 200, 200);
+                Rect position = new Rect(x, y, 200, 200);
                 position = GUI.Window(10, position, DoItemWindow, text);
                 GUI.BringWindowToFront(10);
             }
             else
             {
-                GUIStyle gUIStyle = new GUIStyle();
-                gUIStyle.normal.textColor = Color.white;
-                gUIStyle.normal.background = tmpTexture2;
-                gUIStyle.alignment = TextAnchor.UpperCenter;
-                num = vector.x + 32;
-                num2 = (vector.y - Screen.height) * -1 + 32;
-                if (vector.x + 20 + 32 > Screen.height)
+                GUIStyle style = new GUIStyle();
+                style.normal.textColor = Color.white;
+                style.normal.background = tmpTexture2;
+                style.alignment = TextAnchor.UpperCenter;
+                if (mouse.x + 20 + 32 > Screen.height)
                 {
-                    num = Screen.height;
+                    x = Screen.height;
                 }
-                if (vector.y + 150 + 32 > Screen.width)
+                if (mouse.y + 150 + 32 > Screen.width)
                 {
-                    num2 = Screen.width;
+                    y = Screen.width;
                 }
-                GUI.Label(new Rect(num, num2, 150, 20), text, gUIStyle);
+                GUI.Label(new Rect(x, y, 150, 20), text, style);
             }
         }
     }

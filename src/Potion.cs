@@ -10,7 +10,7 @@ public class Potion : MonoBehaviour
 
     public int healthNum;
 
-    private GameObject playr;
+    private GameObject player;
 
     private GameObject imt;
 
@@ -21,7 +21,7 @@ public class Potion : MonoBehaviour
     }
     public void Start()
     {
-        playr = GameObject.Find("Player");
+        player = GameObject.Find("Player");
         script = (Item)GetComponentInChildren(typeof(Item));
     }
 
@@ -34,7 +34,7 @@ public class Potion : MonoBehaviour
         if (script.inInv && Input.GetMouseButtonUp(1) && Inventory3D.currentItem == null)
         {
             audio.PlayOneShot(potSound);
-            ((RPG_player)playr.GetComponent("RPG_player")).doctor(healthNum);
+            ((RPG_player)player.GetComponent("RPG_player")).doctor(healthNum);
             script.del();
         }
     }

@@ -59,7 +59,7 @@ public class RPG_player : MonoBehaviour {
 	public void Start() {
 		movePosition = transform.position;
 		controller = (CharacterController)GetComponent(typeof(CharacterController));
-		foreach(AnimationState aS in Hero.animation){ aS.speed = 0.2f;}
+		foreach(AnimationState state in Hero.animation){ state.speed = 0.2f;}
 		gtext.material.color = new Color(1,0,0.04f,0);
 	}
 	

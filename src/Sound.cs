@@ -8,12 +8,12 @@ public class Sound : MonoBehaviour {
 	public static int onePlayGlobal=0;
 	public AudioClip Forest_snd;
 	public AudioClip Spider_snd;
-	private float timea=10;
+	private float timer=10;
 
 	public void Update () {
-		timea+=Time.deltaTime;
-		if(timea>10){
-			timea=0;
+		timer+=Time.deltaTime;
+		if(timer>10){
+			timer=0;
 			audio.clip=Forest_snd;
 			audio.Play();
 		}
