@@ -1,8 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang;
 using Array = UnityScript.Lang.Array;
 [Serializable]
 public class Item : MonoBehaviour
@@ -371,9 +368,5 @@ public class Item : MonoBehaviour
                 GUI.Label(new Rect(5, 40, 100, 20), Lng.GetText(10) + " " + defense.ToString());
             }
         }
-    }
-
-    public void Main()
-    {
     }
 }

@@ -1,8 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang;
 [Serializable]
 public class Loading : MonoBehaviour
 {
@@ -33,9 +30,5 @@ public class Loading : MonoBehaviour
     {
         GUI.skin = Skin;
         GUI.Label(new Rect(Screen.width / 2 - 20, Screen.height / 2 + 120, 100, 50), Lng.GetText(12));
-    }
-
-    public void Main()
-    {
     }
 }

@@ -1,8 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang;
 [Serializable]
 public class Menu : MonoBehaviour
 {
@@ -98,9 +95,5 @@ public class Menu : MonoBehaviour
         {
             Application.LoadLevel("Loading_All_items");
         }
-    }
-
-    public void Main()
-    {
     }
 }

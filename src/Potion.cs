@@ -1,8 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang;
 [Serializable]
 public class Potion : MonoBehaviour
 {
@@ -12,13 +9,8 @@ public class Potion : MonoBehaviour
 
     private GameObject player;
 
-    private GameObject imt;
-
     private Item script;
 
-    public Potion()
-    {
-    }
     public void Start()
     {
         player = GameObject.Find("Player");
@@ -37,9 +29,5 @@ public class Potion : MonoBehaviour
             ((RPG_player)player.GetComponent("RPG_player")).doctor(healthNum);
             script.del();
         }
-    }
-
-    public void Main()
-    {
     }
 }
