@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class PlayerJobTests
+public class PlayerTests
 {
 	static void Press(string text)
 	{

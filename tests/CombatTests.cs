@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class CombatJobTests
+public class CombatTests
 {
 	[Fact]
 	public void HoldingTheMouseOnAMonsterFightsItToDeathForExperience()

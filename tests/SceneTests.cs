@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class MenuTests
 {
 	[Fact]
 	public void MenuShowsLogoThenWindowAndItsButtonsLoadTheDemos()
@@ -27,7 +27,7 @@ public class JobTests
 	}
 }
 
-public class SceneJobTests
+public class SceneTests
 {
 	[Fact]
 	public void LoadingShowsItsTextAndLoadsItsLevelAfterTwoSecondsAndSelectAfterFive()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class InventoryJobTests
+public class InventoryTests
 {
 	static Camera invCam { get { return Play.Get<Inventory3D>("Inventory").cam; } }
 
